@@ -248,10 +248,9 @@ namespace kopiera_till_extern_enhet
                     // and are copied alongside their markers.
                     if ((((!str2.EndsWith(".dll") && !str2.EndsWith(".exe")) && !str2.EndsWith(".bpl")) && (!str2.EndsWith(".pdf") && !str2.EndsWith(".zip"))) && ((!str2.EndsWith(".jpg") && !str2.EndsWith(".gif")) && (!str2.EndsWith(".bmp") && !str2.EndsWith(".xls"))) && (!str2.EndsWith(".wps") && !str2.EndsWith(".htm")))
                     {
-                        // Plain concatenation works because drive roots from GetLogicalDrives end
-                        // in a separator, e.g. "E:\" + "a.txt" gives "E:\a.txt". Existing files
-                        // are overwritten.
-                        File.Copy(str2, this.label2.Text.ToString() + path, true);
+                        // Path.Combine also serves a drive root without a trailing separator,
+                        // e.g. a mount folder under Mono. Existing files are overwritten.
+                        File.Copy(str2, Path.Combine(this.label2.Text.ToString(), path), true);
                     }
                 }
                 this.label7.Visible = true;
