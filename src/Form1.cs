@@ -156,8 +156,21 @@ namespace kopiera_till_extern_enhet
 
         private void listBox2_DoubleClick(object sender, EventArgs e)
         {
+            if (this.listBox2.SelectedItem == null)
+            {
+                return;
+            }
             this.listBox3.Items.Clear();
-            string[] directories = Directory.GetDirectories(this.listBox2.SelectedItem.ToString());
+            string[] directories;
+            try
+            {
+                directories = Directory.GetDirectories(this.listBox2.SelectedItem.ToString());
+            }
+            catch (IOException)
+            {
+                // A drive with no media, or one that is gone, has no folders to list.
+                return;
+            }
             for (int i = 0; i < directories.Length; i++)
             {
                 this.listBox3.Items.Add(directories[i]);
@@ -179,6 +192,10 @@ namespace kopiera_till_extern_enhet
 
         private void listBox1_DoubleClick(object sender, EventArgs e)
         {
+            if (this.listBox1.SelectedItem == null)
+            {
+                return;
+            }
             this.label2.Visible = true;
             this.label2.Text = this.listBox1.SelectedItem.ToString();
         }
@@ -189,6 +206,10 @@ namespace kopiera_till_extern_enhet
 
         private void listBox3_DoubleClick(object sender, EventArgs e)
         {
+            if (this.listBox3.SelectedItem == null)
+            {
+                return;
+            }
             this.label5.Visible = true;
             this.label5.Text = this.listBox3.SelectedItem.ToString();
         }

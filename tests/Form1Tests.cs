@@ -99,6 +99,12 @@ namespace kopiera_till_extern_enhet.Tests
             Assert.Contains(drive, this.Items("listBox2"));
             this.DoubleClick("listBox2", drive);
             Assert.Equal(Directory.GetDirectories(drive).OrderBy(d => d), this.Items("listBox3").OrderBy(d => d));
+
+            // A double-click with nothing selected, then on a drive that is gone since it was listed.
+            this.Control<ListBox>("listBox2").SelectedIndex = -1;
+            this.Click("listBox2_DoubleClick");
+            this.DoubleClick("listBox2", Path.Combine(this.temp, "borta"));
+            Assert.Empty(this.Items("listBox3"));
         }
 
         [Fact]
