@@ -218,9 +218,9 @@ namespace kopiera_till_extern_enhet
         {
             this.label6.Visible = false;
             this.label7.Visible = false;
-            string path = "";
-            string str2 = "";
-            string str3 = "";
+            string fileName = "";
+            string filePath = "";
+            string baseName = "";
             int num = 0;
             FileStream stream = null;
             // The visible labels act as the selection state: label2 holds the target drive root
@@ -230,32 +230,32 @@ namespace kopiera_till_extern_enhet
                 string[] files = Directory.GetFiles(this.label5.Text.ToString());
                 for (num = 0; num < files.Length; num++)
                 {
-                    path = Path.GetFileName(files[num].ToString());
-                    if (path.EndsWith(".t"))
+                    fileName = Path.GetFileName(files[num].ToString());
+                    if (fileName.EndsWith(".t"))
                     {
                         // Drops the two-character extension, e.g. "data.t" becomes "data", giving
                         // the markers "data.r" and "data.u".
-                        str3 = path.Substring(0, path.Length - 2);
-                        str2 = Path.Combine(this.label2.Text.ToString(), str3 + ".r");
+                        baseName = fileName.Substring(0, fileName.Length - 2);
+                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".r");
                         // File.Create leaves an existing marker empty. Closing at once releases
                         // the handle before the next file is opened.
-                        stream = File.Create(str2);
+                        stream = File.Create(filePath);
                         stream.Close();
-                        str2 = Path.Combine(this.label2.Text.ToString(), str3 + ".u");
-                        stream = File.Create(str2);
+                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".u");
+                        stream = File.Create(filePath);
                         stream.Close();
                         continue;
                     }
                     // EndsWith is case-sensitive here, so upper-case sources get upper-case
                     // markers.
-                    if (path.EndsWith(".T"))
+                    if (fileName.EndsWith(".T"))
                     {
-                        str3 = path.Substring(0, path.Length - 2);
-                        str2 = Path.Combine(this.label2.Text.ToString(), str3 + ".R");
-                        stream = File.Create(str2);
+                        baseName = fileName.Substring(0, fileName.Length - 2);
+                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".R");
+                        stream = File.Create(filePath);
                         stream.Close();
-                        str2 = Path.Combine(this.label2.Text.ToString(), str3 + ".U");
-                        stream = File.Create(str2);
+                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".U");
+                        stream = File.Create(filePath);
                         stream.Close();
                     }
                 }
@@ -263,15 +263,15 @@ namespace kopiera_till_extern_enhet
                 // leaves the target with markers only.
                 for (num = 0; num < files.Length; num++)
                 {
-                    path = Path.GetFileName(files[num].ToString());
-                    str2 = Path.Combine(this.label5.Text.ToString(), path);
+                    fileName = Path.GetFileName(files[num].ToString());
+                    filePath = Path.Combine(this.label5.Text.ToString(), fileName);
                     // These suffix checks are case-sensitive as well. ".t" files are not excluded
                     // and are copied alongside their markers.
-                    if ((((!str2.EndsWith(".dll") && !str2.EndsWith(".exe")) && !str2.EndsWith(".bpl")) && (!str2.EndsWith(".pdf") && !str2.EndsWith(".zip"))) && ((!str2.EndsWith(".jpg") && !str2.EndsWith(".gif")) && (!str2.EndsWith(".bmp") && !str2.EndsWith(".xls"))) && (!str2.EndsWith(".wps") && !str2.EndsWith(".htm")))
+                    if ((((!filePath.EndsWith(".dll") && !filePath.EndsWith(".exe")) && !filePath.EndsWith(".bpl")) && (!filePath.EndsWith(".pdf") && !filePath.EndsWith(".zip"))) && ((!filePath.EndsWith(".jpg") && !filePath.EndsWith(".gif")) && (!filePath.EndsWith(".bmp") && !filePath.EndsWith(".xls"))) && (!filePath.EndsWith(".wps") && !filePath.EndsWith(".htm")))
                     {
                         // Path.Combine also serves a drive root without a trailing separator,
                         // e.g. a mount folder under Mono. Existing files are overwritten.
-                        File.Copy(str2, Path.Combine(this.label2.Text.ToString(), path), true);
+                        File.Copy(filePath, Path.Combine(this.label2.Text.ToString(), fileName), true);
                     }
                 }
                 this.label7.Visible = true;
