@@ -227,21 +227,21 @@ namespace kopiera_till_extern_enhet
             // and label5 holds the source folder. Both must be chosen before anything is written.
             if (this.label2.Visible && this.label5.Visible)
             {
-                string[] files = Directory.GetFiles(this.label5.Text.ToString());
+                string[] files = Directory.GetFiles(this.label5.Text);
                 for (num = 0; num < files.Length; num++)
                 {
-                    fileName = Path.GetFileName(files[num].ToString());
+                    fileName = Path.GetFileName(files[num]);
                     if (fileName.EndsWith(".t"))
                     {
                         // Drops the two-character extension, e.g. "data.t" becomes "data", giving
                         // the markers "data.r" and "data.u".
                         baseName = fileName.Substring(0, fileName.Length - 2);
-                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".r");
+                        filePath = Path.Combine(this.label2.Text, baseName + ".r");
                         // File.Create leaves an existing marker empty. Closing at once releases
                         // the handle before the next file is opened.
                         stream = File.Create(filePath);
                         stream.Close();
-                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".u");
+                        filePath = Path.Combine(this.label2.Text, baseName + ".u");
                         stream = File.Create(filePath);
                         stream.Close();
                         continue;
@@ -251,10 +251,10 @@ namespace kopiera_till_extern_enhet
                     if (fileName.EndsWith(".T"))
                     {
                         baseName = fileName.Substring(0, fileName.Length - 2);
-                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".R");
+                        filePath = Path.Combine(this.label2.Text, baseName + ".R");
                         stream = File.Create(filePath);
                         stream.Close();
-                        filePath = Path.Combine(this.label2.Text.ToString(), baseName + ".U");
+                        filePath = Path.Combine(this.label2.Text, baseName + ".U");
                         stream = File.Create(filePath);
                         stream.Close();
                     }
@@ -263,15 +263,15 @@ namespace kopiera_till_extern_enhet
                 // leaves the target with markers only.
                 for (num = 0; num < files.Length; num++)
                 {
-                    fileName = Path.GetFileName(files[num].ToString());
-                    filePath = Path.Combine(this.label5.Text.ToString(), fileName);
+                    fileName = Path.GetFileName(files[num]);
+                    filePath = Path.Combine(this.label5.Text, fileName);
                     // These suffix checks are case-sensitive as well. ".t" files are not excluded
                     // and are copied alongside their markers.
-                    if ((((!filePath.EndsWith(".dll") && !filePath.EndsWith(".exe")) && !filePath.EndsWith(".bpl")) && (!filePath.EndsWith(".pdf") && !filePath.EndsWith(".zip"))) && ((!filePath.EndsWith(".jpg") && !filePath.EndsWith(".gif")) && (!filePath.EndsWith(".bmp") && !filePath.EndsWith(".xls"))) && (!filePath.EndsWith(".wps") && !filePath.EndsWith(".htm")))
+                    if (!filePath.EndsWith(".dll") && !filePath.EndsWith(".exe") && !filePath.EndsWith(".bpl") && !filePath.EndsWith(".pdf") && !filePath.EndsWith(".zip") && !filePath.EndsWith(".jpg") && !filePath.EndsWith(".gif") && !filePath.EndsWith(".bmp") && !filePath.EndsWith(".xls") && !filePath.EndsWith(".wps") && !filePath.EndsWith(".htm"))
                     {
                         // Path.Combine also serves a drive root without a trailing separator,
                         // e.g. a mount folder under Mono. Existing files are overwritten.
-                        File.Copy(filePath, Path.Combine(this.label2.Text.ToString(), fileName), true);
+                        File.Copy(filePath, Path.Combine(this.label2.Text, fileName), true);
                     }
                 }
                 this.label7.Visible = true;
